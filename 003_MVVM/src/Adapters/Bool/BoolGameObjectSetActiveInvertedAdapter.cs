@@ -1,0 +1,20 @@
+using MVVM.Adapters.Core;
+using System;
+using UnityEngine;
+
+namespace MVVM.Adapters.Bool
+{
+    /// <summary>
+    /// Activates the object when the value is false.
+    /// </summary>
+    [Serializable]
+    public class BoolGameObjectSetActiveInvertedAdapter : IAdapter<bool>
+    {
+        [SerializeField] private GameObject _gameObject;
+
+        public void OnValueChanged(bool value)
+        {
+            _gameObject.SetActive(!value);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MVVM.Adapters.Core
+{
+    /// <summary>
+    /// Contravariant, so an IAdapter&lt;object&gt; can be used as an IAdapter&lt;string&gt;.
+    /// </summary>
+    public interface IAdapter<in T> : IAdapter
+    {
+        void OnValueChanged(T value);
+    }
+}
