@@ -24,7 +24,19 @@ namespace Localization
             var localizationAssetsData = _localizationConfig.GetLocalizationAsset(languageCode);
             var assetHandler = localizationAssetsData.assetRef.LoadAssetAsync<LocalizationAssets>();
             await assetHandler;
-            var localizationAssets = assetHandler.Result.assets;
+            var localizationDataDict = Merge(assetHandler.Result.assets);
+
+            // The strings are already copied into the dictionary, so the loaded asset can be
+            // released before returning.
+            UnloadLocalization();
+            return localizationDataDict;
+        }
+
+        /// <summary>
+        /// Merges the tables into one key-to-text table.
+        /// </summary>
+        internal static Dictionary<string, string> Merge(LocalizationAsset[] localizationAssets)
+        {
             var totalCount = 0;
             for (int i = 0; i < localizationAssets.Length; i++)
             {
@@ -46,9 +58,6 @@ namespace Localization
                 }
             }
 
-            // The strings are already copied into the dictionary, so the loaded asset can be
-            // released before returning.
-            UnloadLocalization();
             return localizationDataDict;
         }
         

@@ -13,20 +13,19 @@ namespace Localization
         }
 
         /// <summary>
-        /// Returns an empty table, so every key falls back to the missing-translation text.
+        /// Returns the same table as the runtime loader, read from the asset as the editor loads it.
         /// </summary>
         public async UniTask<Dictionary<string, string>> LoadLocalization(LanguageCode languageCode)
         {
-            // Result is discarded; the lookup only runs against the config.
-            _localizationConfig.GetLocalizationAsset(languageCode);
-            Dictionary<string, string> localizationDataDict = new Dictionary<string, string>();
+            var localizationAssets = (LocalizationAssets)_localizationConfig.GetLocalizationAsset(languageCode).assetRef.editorAsset;
+            Dictionary<string, string> localizationDataDict = LocalizationAssetsLoader.Merge(localizationAssets.assets);
             await UniTask.CompletedTask;
             return localizationDataDict;
 
         }
 
         /// <summary>
-        /// Nothing is loaded, so there is nothing to release.
+        /// The editor loads the asset without Addressables, so there is nothing to release.
         /// </summary>
         public void UnloadLocalization()
         {

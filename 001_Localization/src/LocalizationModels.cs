@@ -20,4 +20,14 @@ namespace Localization
         /// </summary>
         public AssetReference assetRef;
     }
+
+    /// <summary>
+    /// One entry of a LocalizationAsset table.
+    /// </summary>
+    [Serializable]
+    public class KeyValuePair
+    {
+        public string key;
+        public string value;
+    }
 } 

@@ -1,7 +1,6 @@
 using System;
 using Localization;
 using MVVM.Adapters.Core;
-using TextUtils = global::TextUtils;
 using TMPro;
 using UnityEngine;
 

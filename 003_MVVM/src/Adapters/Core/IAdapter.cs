@@ -7,4 +7,11 @@ namespace MVVM.Adapters.Core
     {
         void OnValueChanged(T value);
     }
+
+    /// <summary>
+    /// The non-generic base of every adapter, so that [SerializeReference] fields can hold any of them.
+    /// </summary>
+    public interface IAdapter
+    {
+    }
 }

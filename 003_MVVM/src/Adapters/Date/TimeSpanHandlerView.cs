@@ -6,7 +6,7 @@ namespace MVVM.Adapters.Date
     /// <summary>
     /// View that binds TimeSpan values to adapters.
     /// </summary>
-    public class TimeSpanHandlerView : BaseAdapterView<TimeSpan>
+    public class TimeSpanHandlerView : BaseAdapterView<System.TimeSpan>
     {
     }
 }

@@ -54,11 +54,9 @@ namespace MVVM.Adapters.Float
                 slider.maxValue = limits.Property.Value.max;
             }
 
+            Dispose();
             if (duration > 0 && _startValue != null && smoothValue.smooth)
             {
-                // The cancel happens only on the animated path; a direct set leaves an animation
-                // that is still running untouched.
-                Dispose();
                 _cancellationTokenSource = new CancellationTokenSource();
                 _cancellationTokenSource.RegisterRaiseCancelOnDestroy(slider);
 

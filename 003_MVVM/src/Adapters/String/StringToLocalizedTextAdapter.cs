@@ -21,21 +21,16 @@ namespace MVVM.Adapters.String
         private bool _localizedText;
         private LocalizedTextMeshProUGUI _localizedTextComponent;
 
-        /// <summary>
-        /// This runs when the instance is created, before the serialized text field is assigned, so
-        /// the check reads the field's value at construction time.
-        /// </summary>
-        public StringToLocalizedTextAdapter()
+        public void OnEnable(string value)
         {
+            // Checked here rather than on construction, since the serialized text field is assigned
+            // only after the instance is created.
             if (text is LocalizedTextMeshProUGUI localizedTextMeshProUGUI)
             {
                 _localizedTextComponent = localizedTextMeshProUGUI;
                 _localizedText = true;
             }
-        }
 
-        public void OnEnable(string value)
-        {
             // The language event is only wired when the adapter owns the refresh; a localized
             // component is left to update itself.
             if (!_localizedText)

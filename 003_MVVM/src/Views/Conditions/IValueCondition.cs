@@ -7,4 +7,11 @@ namespace MVVM.Views.Conditions
     {
         bool Check(T value);
     }
+
+    /// <summary>
+    /// The non-generic base of conditions, so that [SerializeReference] fields can hold any of them.
+    /// </summary>
+    public interface ICondition
+    {
+    }
 }
