@@ -87,7 +87,7 @@ namespace UnityEngine
             this.name = name;
             transform = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
             transform.gameObject = this;
-            foreach (var type in components.Where(t => t != typeof(RectTransform)))
+            foreach (var type in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
             {
                 AddComponent(type);
             }
