@@ -28,6 +28,9 @@ namespace UnityEngine.AddressableAssets
         /// <summary>The asset as the editor loads it, without Addressables.</summary>
         public Object editorAsset => AddressablesCatalog.Assets.GetValueOrDefault(_guid);
 
+        /// <summary>True while a loaded asset is not released.</summary>
+        public bool IsValid() => _handle.IsValid();
+
         public AsyncOperationHandle<T> LoadAssetAsync<T>() where T : Object
         {
             var operation = new AsyncOperationHandle.Operation();
