@@ -198,6 +198,9 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Transform root => parent == null ? this : parent.root;
+        public int childCount => children.Count;
+
+        public Transform GetChild(int index) => children[index];
 
         public Transform parent
         {
