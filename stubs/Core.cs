@@ -11,19 +11,18 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime => deltaTime;
-        public static float time { get; private set; }
-        public static float realtimeSinceStartup => time;
+        public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
 
         internal static void Reset()
         {
-            deltaTime = time = frameCount = 0;
+            deltaTime = realtimeSinceStartup = frameCount = 0;
         }
 
         internal static void Advance(float delta)
         {
             deltaTime = delta;
-            time += delta;
+            realtimeSinceStartup += delta;
             frameCount++;
         }
     }
@@ -164,7 +163,7 @@ namespace UnityEngine
 
     public class RectOffset
     {
-        public int left, right, top, bottom;
+        public int left, right;
     }
 
     public class Texture : Object

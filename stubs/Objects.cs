@@ -175,11 +175,9 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public event Action<AsyncOperation> completed;
-        public bool isDone { get; private set; }
 
         internal void Complete()
         {
-            isDone = true;
             completed?.Invoke(this);
         }
     }
