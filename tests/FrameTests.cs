@@ -70,6 +70,13 @@ namespace Tests
             Assert.Equal("20", text.text);
             Frames(4);
             Assert.Equal("20", text.text);
+            var image = Ui<Image>();
+            var fade = new SpriteToImageSmoothAdapter { image = image, duration = 1, durationWhenNull = 0 };
+            fade.OnValueChanged(new Sprite());
+            Frames(1);
+            fade.OnValueChanged(null);
+            Frames(4);
+            Assert.Equal(0, image.color.a);
         }
 
         [Fact]

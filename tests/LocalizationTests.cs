@@ -130,10 +130,17 @@ namespace Tests
             plain.SetLocalizeKey("play");
             Assert.Equal("Выход", keyed.text);
             Assert.Equal("Играть", plain.text);
+            var early = new GameObject("Early");
+            early.SetActive(false);
+            var woken = early.AddComponent<LocalizedTextMeshProUGUI>();
+            woken.SetLocalizeKey("quit");
+            early.SetActive(true);
 
             UnityEngine.Object.DestroyImmediate(keyed.gameObject);
+            UnityEngine.Object.DestroyImmediate(early);
             Await(m.Initialize(LanguageCode.EN));
             Assert.Equal("Выход", keyed.text);
+            Assert.Equal("Выход", woken.text);
             Assert.Equal("Play", plain.text);
         }
 

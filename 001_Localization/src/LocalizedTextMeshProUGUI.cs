@@ -30,6 +30,8 @@ namespace Localization
 
             if (_initialized)
             {
+                // Removed first, so a key set before Awake leaves one handler once Awake runs.
+                _localizationManager.OnLanguageChanged -= OnLanguageChanged;
                 _localizationManager.OnLanguageChanged += OnLanguageChanged;
                 text = _localizationManager.GetValue(_localizeKey);
             }

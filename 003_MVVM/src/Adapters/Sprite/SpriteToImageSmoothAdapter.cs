@@ -35,6 +35,9 @@ namespace MVVM.Adapters.Sprite
             {
                 _color = image.color;
             }
+
+            // A running fade is stopped first on every path, so two writers never set alpha at once.
+            StopPlayingCoroutine();
             
             // Nothing shown and nothing to show: hide at once without animating.
             if (image.sprite == null && value == null)
@@ -49,7 +52,6 @@ namespace MVVM.Adapters.Sprite
             {
                 if (durationWhenNull > 0)
                 {
-                    StopPlayingCoroutine();
                     _coroutine = image.StartCoroutine(PelvaRel.Utils.AnimationUtils.AnimateValueCoroutine(image.color.a, 0, durationWhenNull, OnAlphaChanged));
                     return;
                 }
@@ -67,8 +69,6 @@ namespace MVVM.Adapters.Sprite
                     OnAlphaChanged(0);
                 }
 
-                // A running fade is stopped first so two coroutines never write alpha at once.
-                StopPlayingCoroutine();
                 _coroutine = image.StartCoroutine(PelvaRel.Utils.AnimationUtils.AnimateValueCoroutine(image.color.a, 1,
                     duration, OnAlphaChanged));
             }
