@@ -2,6 +2,7 @@
 // Unity's messages, steps frames over the clock, the player loop, coroutines, async instantiations and deferred
 // destroys, and sets serialized fields as loading a scene or an asset does. It is static state, as the engine is.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -216,9 +217,29 @@ namespace UnityStandIn
             }
         }
 
+        /// <summary>
+        /// Copies the hierarchy as Instantiate does: a reference to an object inside it points to its copy, and
+        /// serializable objects held in fields, arrays and lists are copied, not shared.
+        /// </summary>
         internal static GameObject Clone(GameObject source, Transform parent)
         {
+            var copies = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            var clone = Copy(source, parent, copies);
+            foreach (var component in copies.Values.OfType<MonoBehaviour>().ToArray())
+            {
+                CopyFields(component, copies);
+            }
+
+            clone.SetActive(source.activeSelf);
+            return clone;
+        }
+
+        /// <summary>The hierarchy's objects, inactive, with their fields as the source holds them.</summary>
+        private static GameObject Copy(GameObject source, Transform parent, Dictionary<object, object> copies)
+        {
             var clone = new GameObject(source.name + "(Clone)", source.transform.GetType());
+            copies[source] = clone;
+            copies[source.transform] = clone.transform;
             clone.SetActive(false);
             clone.transform.SetParent(parent);
             clone.transform.localPosition = source.transform.localPosition;
@@ -227,6 +248,7 @@ namespace UnityStandIn
             foreach (var component in source.components)
             {
                 var copy = (Component)typeof(object).GetMethod("MemberwiseClone", Members).Invoke(component, null);
+                copies[component] = copy;
                 copy.gameObject = clone;
                 if (copy is MonoBehaviour behaviour)
                 {
@@ -238,11 +260,57 @@ namespace UnityStandIn
 
             foreach (var child in source.transform.children)
             {
-                Clone(child.gameObject, clone.transform);
+                Copy(child.gameObject, clone.transform, copies).SetActive(child.gameObject.activeSelf);
             }
 
-            clone.SetActive(source.activeSelf);
             return clone;
+        }
+
+        private static void CopyFields(object target, Dictionary<object, object> copies)
+        {
+            for (var type = target.GetType(); type != typeof(Object) && type != null; type = type.BaseType)
+            {
+                foreach (var field in type.GetFields(Members))
+                {
+                    field.SetValue(target, CopyValue(field.GetValue(target), copies));
+                }
+            }
+        }
+
+        private static object CopyValue(object value, Dictionary<object, object> copies)
+        {
+            if (value == null || value.GetType().IsValueType)
+            {
+                return value;
+            }
+
+            if (copies.TryGetValue(value, out var copy))
+            {
+                return copy;
+            }
+
+            var type = value.GetType();
+
+            if (value is IList list && (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                var copyList = type.IsArray ? (IList)((Array)value).Clone() : (IList)Activator.CreateInstance(type, value);
+                copies[value] = copyList;
+                for (var i = 0; i < list.Count; i++)
+                {
+                    copyList[i] = CopyValue(list[i], copies);
+                }
+
+                return copyList;
+            }
+
+            if (value is Object || value is Delegate || !type.Attributes.HasFlag(TypeAttributes.Serializable) || type.Assembly == typeof(object).Assembly)
+            {
+                return value;
+            }
+
+            copies[value] = copy = typeof(object).GetMethod("MemberwiseClone", Members).Invoke(value, null);
+            CopyFields(copy, copies);
+            return copy;
         }
 
         internal static void Run(Coroutine coroutine)

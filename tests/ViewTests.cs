@@ -163,7 +163,10 @@ namespace Tests
         public void ListViewSpawnsItemViewsAsyncAndKeepsThemInOrder()
         {
             var root = new GameObject("Root", typeof(RectTransform)).transform;
-            var list = Show<NamesView>(("_template", new GameObject("Item", typeof(RectTransform)).AddComponent<NameItem>()), ("_root", root));
+            var template = new GameObject("Item", typeof(RectTransform)).AddComponent<NameItem>();
+            template.Label = new GameObject("Label", typeof(RectTransform)).AddComponent<TextMeshProUGUI>();
+            template.Label.transform.SetParent(template.transform);
+            var list = Show<NamesView>(("_template", template), ("_root", root));
             list.AddRange(new string[0]);
             Assert.False(list.IsSpawning);
             list.Add("a");
@@ -176,6 +179,7 @@ namespace Tests
             Assert.Equal("a,b,c,d", list.Models);
             Assert.True(list.TryGetView(v => v.Model == "b", out var b));
             Assert.Same(root, b.transform.parent);
+            Assert.Same(b.transform, b.Label.transform.parent);
             Assert.True(list.TryGetIndex(v => v.Model == "c", out var index));
             Assert.Equal(2, index);
             Assert.False(list.TryGetIndex(v => v.Model == "x", out index));
@@ -279,14 +283,15 @@ namespace Tests
         {
             public string Model;
             public bool Destroyed;
+            public TextMeshProUGUI Label;
 
-            public override void SetModel(string model) => Model = model;
+            public override void SetModel(string model) => Label.text = Model = model;
             private void OnDestroy() => Destroyed = true;
         }
 
         private class NamesView : BaseModelListViewAsync<string, NameItem>
         {
-            public string Models => string.Join(",", _views.Select(v => v.Model));
+            public string Models => string.Join(",", _views.Select(v => v.Label.text));
         }
     }
 }
