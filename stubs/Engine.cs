@@ -218,23 +218,24 @@ namespace UnityStandIn
         }
 
         /// <summary>
-        /// Copies the hierarchy as Instantiate does: a reference to an object inside it points to its copy, and
+        /// Copies the hierarchy as Instantiate does: each copy is a new instance, as its constructor makes it, given
+        /// the serialized fields of its source. A reference to an object inside the hierarchy points to its copy, and
         /// serializable objects held in fields, arrays and lists are copied, not shared.
         /// </summary>
         internal static GameObject Clone(GameObject source, Transform parent)
         {
             var copies = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var clone = Copy(source, parent, copies);
-            foreach (var component in copies.Values.OfType<MonoBehaviour>().ToArray())
+            foreach (var (original, copy) in copies.Where(c => c.Key is Component && !(c.Key is Transform)).ToArray())
             {
-                CopyFields(component, copies);
+                CopyFields(original, copy, copies);
             }
 
             clone.SetActive(source.activeSelf);
             return clone;
         }
 
-        /// <summary>The hierarchy's objects, inactive, with their fields as the source holds them.</summary>
+        /// <summary>The hierarchy's objects, inactive, with new components that have no fields set yet.</summary>
         private static GameObject Copy(GameObject source, Transform parent, Dictionary<object, object> copies)
         {
             var clone = new GameObject(source.name + "(Clone)", source.transform.GetType());
@@ -247,14 +248,9 @@ namespace UnityStandIn
             clone.transform.localRotation = source.transform.localRotation;
             foreach (var component in source.components)
             {
-                var copy = (Component)typeof(object).GetMethod("MemberwiseClone", Members).Invoke(component, null);
+                var copy = (Component)Activator.CreateInstance(component.GetType(), true);
                 copies[component] = copy;
                 copy.gameObject = clone;
-                if (copy is MonoBehaviour behaviour)
-                {
-                    behaviour.awoken = behaviour.started = behaviour.destroyed = false;
-                }
-
                 clone.components.Add(copy);
             }
 
@@ -266,27 +262,38 @@ namespace UnityStandIn
             return clone;
         }
 
-        private static void CopyFields(object target, Dictionary<object, object> copies)
+        /// <summary>
+        /// The fields that Unity serializes: public or marked ones of the scripts, and all of the stand-in's own, whose
+        /// properties stand for the engine's serialized state.
+        /// </summary>
+        private static void CopyFields(object source, object target, Dictionary<object, object> copies)
         {
-            for (var type = target.GetType(); type != typeof(Object) && type != null; type = type.BaseType)
+            for (var type = source.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
             {
-                foreach (var field in type.GetFields(Members))
+                var fields = type.GetFields(Members).Where(f => type.Assembly == typeof(Engine).Assembly || !f.IsInitOnly && !f.IsNotSerialized
+                    && (f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.IsDefined(typeof(SerializeReference))));
+                foreach (var field in fields)
                 {
-                    field.SetValue(target, CopyValue(field.GetValue(target), copies));
+                    if (TryCopyValue(field.GetValue(source), copies, out var copy))
+                    {
+                        field.SetValue(target, copy);
+                    }
                 }
             }
         }
 
-        private static object CopyValue(object value, Dictionary<object, object> copies)
+        /// <summary>False for a value that Unity does not serialize, so the copy keeps what its constructor gave it.</summary>
+        private static bool TryCopyValue(object value, Dictionary<object, object> copies, out object copy)
         {
-            if (value == null || value.GetType().IsValueType)
+            if (value != null && copies.TryGetValue(value, out copy))
             {
-                return value;
+                return true;
             }
 
-            if (copies.TryGetValue(value, out var copy))
+            copy = value;
+            if (value == null || value is string || value is Object || value.GetType().IsValueType)
             {
-                return copy;
+                return true;
             }
 
             var type = value.GetType();
@@ -294,23 +301,23 @@ namespace UnityStandIn
             if (value is IList list && (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 var copyList = type.IsArray ? (IList)((Array)value).Clone() : (IList)Activator.CreateInstance(type, value);
-                copies[value] = copyList;
+                copies[value] = copy = copyList;
                 for (var i = 0; i < list.Count; i++)
                 {
-                    copyList[i] = CopyValue(list[i], copies);
+                    copyList[i] = TryCopyValue(list[i], copies, out var item) ? item : list[i];
                 }
 
-                return copyList;
+                return true;
             }
 
-            if (value is Object || value is Delegate || !type.Attributes.HasFlag(TypeAttributes.Serializable) || type.Assembly == typeof(object).Assembly)
+            if (value is Delegate || !type.Attributes.HasFlag(TypeAttributes.Serializable) || type.Assembly == typeof(object).Assembly)
             {
-                return value;
+                return false;
             }
 
-            copies[value] = copy = typeof(object).GetMethod("MemberwiseClone", Members).Invoke(value, null);
-            CopyFields(copy, copies);
-            return copy;
+            copies[value] = copy = Activator.CreateInstance(type, true);
+            CopyFields(value, copy, copies);
+            return true;
         }
 
         internal static void Run(Coroutine coroutine)
