@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using Cysharp.Threading.Tasks;
 using Localization;
 using TMPro;
@@ -117,7 +118,13 @@ namespace Tests
         [Fact]
         public void LocalizedTextMeshProUGUIFollowsItsKeyAndLanguage()
         {
+            // Awake with no manager yet, as in the editor outside play mode, leaves the text as it is.
+            typeof(LocalizationManager).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            var unmanaged = Text("play", "play");
+            Assert.Equal("play", unmanaged.text);
             var m = Localize(("play", "Play", "Играть"), ("quit", "Quit", "Выход"));
+            unmanaged.SetLocalizeKey("quit");
+            Assert.Equal("Quit", unmanaged.text);
             var keyed = Text("play", "");
             var plain = Text(null, "Static");
             Assert.Equal("Play", keyed.text);
@@ -157,6 +164,10 @@ namespace Tests
             Assert.Equal("Играть", text.text);
             localized.UpdateTranslation("quit");
             Assert.Equal("Выход", text.text);
+            var blank = Ui<TextMeshProUGUI>();
+            blank.gameObject.AddComponent<LocalizedTmpText>().UpdateTranslation("play");
+            Await(m.Initialize(LanguageCode.EN));
+            Assert.Equal(("Quit", "Play"), (text.text, blank.text));
         }
 
         private static LocalizedTextMeshProUGUI Text(string key, string text)

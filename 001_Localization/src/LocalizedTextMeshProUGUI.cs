@@ -22,8 +22,9 @@ namespace Localization
 
         private void Initialize()
         {
-            // An empty key leaves the component unsubscribed and its text unchanged.
-            _initialized = !string.IsNullOrEmpty(_localizeKey);
+            // An empty key, or no manager yet (as in the editor outside play mode), leaves the
+            // component unsubscribed and its text unchanged.
+            _initialized = !string.IsNullOrEmpty(_localizeKey) && LocalizationManager.Instance != null;
             // Read at Awake, so the manager must be constructed before this component wakes.
             _localizationManager = LocalizationManager.Instance;
 

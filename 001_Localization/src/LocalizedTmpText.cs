@@ -53,6 +53,9 @@ namespace Localization
             if (!string.IsNullOrEmpty(key))
             {
                 _key = key;
+                // A text that started empty subscribes here; removed first so it never subscribes twice.
+                _localizationManager.OnLanguageChanged -= OnLanguageChanged;
+                _localizationManager.OnLanguageChanged += OnLanguageChanged;
             }
 
             UpdateTranslation();
