@@ -147,10 +147,15 @@ namespace Tests
             var ints = With(new IntToSliderValueAdapter(), ("_slider", slider), ("_text", text));
             Assert.Equal(new[] { "150K/200K" }, Shown(ints.OnValueChanged, text, 150000));
             Assert.Equal(new[] { "120K/200K" }, Shown(With(ints, ("_setValueWithoutNotify", true)).OnValueChanged, text, 120000));
-            var floats = With(new FloatToSliderValueAdapter(), ("_slider", slider), ("_text", text), ("_format", "{0} of {1}"), ("_useAbbreviation", false), ("_roundDigits", 1));
+            var smoothInts = With(new IntToSliderValueSmoothAdapter(), ("_slider", slider), ("_text", text), ("_setValueWithoutNotify", true));
+            Assert.Equal(new[] { "110K/200K" }, Shown(smoothInts.OnValueChanged, text, 110000));
+            var fields = new (string, object)[] { ("_slider", slider), ("_text", text), ("_format", "{0} of {1}"), ("_useAbbreviation", false), ("_roundDigits", 1) };
+            var floats = With(new FloatToSliderValueAdapter(), fields);
             Assert.Equal(new[] { "2.3 of 200000" }, Shown(floats.OnValueChanged, text, 2.345f));
-            Assert.Equal(new[] { "2.3 of 200000" }, Shown(With(floats, ("_setValueWithoutNotify", true)).OnValueChanged, text, 7f));
-            Assert.Equal(7f, slider.value);
+            Assert.Equal(new[] { "7 of 200000" }, Shown(With(floats, ("_setValueWithoutNotify", true)).OnValueChanged, text, 7f));
+            var smoothFloats = With(With(new FloatToSliderValueSmoothAdapter(), fields), ("_setValueWithoutNotify", true));
+            Assert.Equal(new[] { "8 of 200000" }, Shown(smoothFloats.OnValueChanged, text, 8f));
+            Assert.Equal(8f, slider.value);
             Assert.Equal(new[] { 150000f, 2.345f }, heard);
 
             With(new MinMaxToSliderAdapter(), ("_slider", slider)).OnValueChanged(new MinMaxValue { min = 10, max = 20 });

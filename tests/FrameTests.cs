@@ -77,6 +77,13 @@ namespace Tests
             fade.OnValueChanged(null);
             Frames(4);
             Assert.Equal(0, image.color.a);
+            (fade.duration, fade.durationWhenNull) = (0, 1);
+            fade.OnValueChanged(new Sprite());
+            fade.OnValueChanged(null);
+            Frames(1);
+            fade.OnValueChanged(new Sprite());
+            Frames(4);
+            Assert.Equal(1, image.color.a);
         }
 
         [Fact]
@@ -94,28 +101,27 @@ namespace Tests
             timer.Pause(true);
             Frames(8);
             Assert.Equal(new[] { 3, 2 }, values);
-            // The 2 s pause is taken off the 1 s passed; the missed check then ticks at once.
+            // The 2 s pause keeps the second passed and moves the next check from 2.25 s to 4.25 s.
             timer.Pause(false);
-            Assert.Equal(new[] { 3, 2, 3, 2 }, values);
-            Frames(10);
-            Assert.Equal(new[] { 3, 2, 3, 2, 1, 0 }, values);
+            Frames(4);
+            Assert.Equal(new[] { 3, 2, 2 }, values);
+            Frames(6);
+            Assert.Equal(new[] { 3, 2, 2, 1, 0 }, values);
             Assert.Equal(0, left.Value);
             Assert.Equal(1, ends);
 
             values.Clear();
-            var async = new TimerAsync().OnProgress(values.Add).OnStart(() => starts++).OnEnd(() => ends++);
+            var async = new TimerAsync(false).OnProgress(values.Add).OnStart(() => starts++).OnEnd(() => ends++);
             async.Start(3);
             Frames(5);
             async.Pause(true);
             Frames(8);
-            Assert.Equal(new[] { 3, 2 }, values);
+            Assert.Equal(new[] { 0, 1 }, values);
+            // Resuming keeps the elapsed second and the total of 3.
             async.Pause(false);
-            Assert.Equal(2, starts);
-            Frames(5);
-            Assert.Equal(new[] { 3, 2, 3, 3, 2 }, values);
-            async.Stop();
-            Frames(10);
-            Assert.Equal(5, values.Count);
+            Frames(11);
+            Assert.Equal(new[] { 0, 1, 1, 2, 3 }, values);
+            Assert.Equal(1, starts);
             Assert.Equal(2, ends);
         }
 

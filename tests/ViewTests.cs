@@ -205,10 +205,10 @@ namespace Tests
             var list = Show<NamesView>(("_root", root.transform));
             Assert.Equal(1, list.GetItemsCountInRow());
             var grid = root.AddComponent<GridLayoutGroup>();
-            grid.constraint = GridLayoutGroup.Constraint.FixedRowCount;
+            grid.constraint = GridLayoutGroup.Constraint.FixedColumnCount;
             grid.constraintCount = 3;
             Assert.Equal(3, list.GetItemsCountInRow());
-            grid.constraint = GridLayoutGroup.Constraint.FixedColumnCount;
+            grid.constraint = GridLayoutGroup.Constraint.FixedRowCount;
             ((RectTransform)root.transform).rect = new Rect(0, 0, 480, 100);
             grid.padding = new RectOffset { left = 10, right = 20 };
             grid.spacing = new Vector2(10, 0);

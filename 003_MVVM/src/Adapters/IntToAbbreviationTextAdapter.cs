@@ -40,9 +40,8 @@ namespace Adapters
 			// goes through the animation path.
 			if (_startValue != null || _duration > 0)
 			{
-				_cancellationTokenSource = new CancellationTokenSource();
 				// Ties the token to the text object so destroying it stops the animation.
-				_cancellationTokenSource.RegisterRaiseCancelOnDestroy(_text);
+				_cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(_text.GetCancellationTokenOnDestroy());
 				AnimationUtils.AnimateValueAsync(_currentValue, value, _duration, WriteValue, _cancellationTokenSource).Forget();
 			}
 			else
@@ -93,6 +92,7 @@ namespace Adapters
 			if (_cancellationTokenSource != null)
 			{
 				_cancellationTokenSource.Cancel();
+				_cancellationTokenSource.Dispose();
 				_cancellationTokenSource = null;
 			}
 		}

@@ -72,13 +72,10 @@ namespace MVVM.Utils
                 {
                     var currentTime  = CurrentTime;
                     var diff         = currentTime - _pausedTime;
-                    // Subtracts the paused span from elapsed time, clamped at zero. For example,
-                    // with 8 seconds elapsed and a 3.6 second pause, elapsed becomes 5.
-                    _passedTime -= (int)diff;
-                    if(_passedTime < 0)
-                    {
-                        _passedTime = 0;
-                    }
+                    // No second is counted while paused, so the next check moves later by the
+                    // paused span. For example, paused 0.4 seconds before a check, it comes 0.4
+                    // seconds after resuming.
+                    _nextCheckTime += diff;
                     
                     OnProgressEvent?.Invoke(GetTime());
                 }
@@ -207,9 +204,8 @@ namespace MVVM.Utils
             
             if(!status)
             {
-                // Resuming restarts with the current GetTime as the new total, which resets
-                // elapsed time and raises the start event again.
-                Start(GetTime());
+                // Resuming starts a fresh loop; the old one exits once it sees the paused flag.
+                UpdateAsync();
             }
         }
 	}

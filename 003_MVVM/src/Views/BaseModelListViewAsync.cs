@@ -172,7 +172,7 @@ namespace MVVM.Views
         {
             if(_root.TryGetComponent(out GridLayoutGroup layout))
             {
-                if(layout.constraint == GridLayoutGroup.Constraint.FixedRowCount)
+                if(layout.constraint == GridLayoutGroup.Constraint.FixedColumnCount)
                 {
                     return layout.constraintCount;
                 }

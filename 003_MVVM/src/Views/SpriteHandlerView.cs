@@ -11,7 +11,7 @@ namespace MVVM.Views
         [ContextMenu("Test")]
         public void Test()
         {
-            UpdateView(Sprite.Create(Texture2D.whiteTexture, new Rect(0, 0, 128, 128), new Vector2(0.5f, 0.5f)));
+            UpdateView(Sprite.Create(Texture2D.whiteTexture, new Rect(0, 0, Texture2D.whiteTexture.width, Texture2D.whiteTexture.height), new Vector2(0.5f, 0.5f)));
         }
     }
 }

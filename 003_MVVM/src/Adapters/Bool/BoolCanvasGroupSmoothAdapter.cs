@@ -28,9 +28,8 @@ namespace MVVM.Adapters.Bool
             Dispose();
             if (duration > 0 && _startValue != null)
             {
-                _cancellationTokenSource = new CancellationTokenSource();
                 // The fade is also cancelled when the canvas group is destroyed.
-                _cancellationTokenSource.RegisterRaiseCancelOnDestroy(canvasGroup);
+                _cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(canvasGroup.GetCancellationTokenOnDestroy());
 
                 AnimationUtils.AnimateValueAsync(canvasGroup.alpha, endValue, duration, OnValueChanging, _cancellationTokenSource).Forget();
             }
@@ -48,13 +47,14 @@ namespace MVVM.Adapters.Bool
         }
 
         /// <summary>
-        /// Safe to call repeatedly. It cancels the token but does not dispose the source.
+        /// Safe to call repeatedly. It cancels the token and disposes the source.
         /// </summary>
         public void Dispose()
         {
             if (_cancellationTokenSource != null)
             {
                 _cancellationTokenSource.Cancel();
+                _cancellationTokenSource.Dispose();
                 _cancellationTokenSource = null;
             }
         }

@@ -57,8 +57,7 @@ namespace MVVM.Adapters.Float
             Dispose();
             if (duration > 0 && _startValue != null && smoothValue.smooth)
             {
-                _cancellationTokenSource = new CancellationTokenSource();
-                _cancellationTokenSource.RegisterRaiseCancelOnDestroy(slider);
+                _cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(slider.GetCancellationTokenOnDestroy());
 
                 if (_setText)
                 {
@@ -120,6 +119,7 @@ namespace MVVM.Adapters.Float
             if (_cancellationTokenSource != null)
             {
                 _cancellationTokenSource.Cancel();
+                _cancellationTokenSource.Dispose();
                 _cancellationTokenSource = null;
             }
         }

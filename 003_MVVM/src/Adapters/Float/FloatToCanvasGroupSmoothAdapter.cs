@@ -26,8 +26,7 @@ namespace MVVM.Adapters.Float
             // A duration of 0 or below always applies the value immediately.
             if (duration > 0 && _startValue != null)
             {
-                _cancellationTokenSource = new CancellationTokenSource();
-                _cancellationTokenSource.RegisterRaiseCancelOnDestroy(canvasGroup);
+                _cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(canvasGroup.GetCancellationTokenOnDestroy());
                 PelvaRel.Utils.AnimationUtils.AnimateValueAsync(canvasGroup.alpha, value, duration, OnValueChanging,
                     _cancellationTokenSource).Forget();
             }
@@ -49,6 +48,7 @@ namespace MVVM.Adapters.Float
             if (_cancellationTokenSource != null)
             {
                 _cancellationTokenSource.Cancel();
+                _cancellationTokenSource.Dispose();
                 _cancellationTokenSource = null;
             }
         }

@@ -16,11 +16,12 @@ namespace MVVM.Adapters.Float
 
         public override void OnValueChanged(float value)
         {
-            // Sets the value without raising the slider's onValueChanged, and skips the text
-            // update entirely.
+            // Sets the value without raising the slider's onValueChanged; the text still follows it.
             if (_setValueWithoutNotify)
             {
                 _slider.SetValueWithoutNotify(value);
+                if (_text != null)
+                    SetText(value, _roundDigits);
                 return;
             }
             

@@ -23,6 +23,8 @@ namespace MVVM.Adapters.Float
             if (_setValueWithoutNotify)
             {
                 _slider.SetValueWithoutNotify(value);
+                if (_text != null)
+                    SetText(value, _roundDigits);
                 return;
             }
             

@@ -37,9 +37,8 @@ namespace MVVM.Adapters.Int
             // The first value is always shown directly, since there is nothing to animate from.
             if (_startValue.HasValue&&data.smooth)
             {
-                _cancellationTokenSource = new CancellationTokenSource();
                 // Cancels the animation when the text object is destroyed.
-                _cancellationTokenSource.RegisterRaiseCancelOnDestroy(text);
+                _cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(text.GetCancellationTokenOnDestroy());
                 // The animation starts from the value currently displayed, so an interrupted
                 // animation continues from where it stopped.
                 PelvaRel.Utils.AnimationUtils.AnimateValueAsync(_currentValue, newValue, duration, OnValueChanging, _cancellationTokenSource).Forget();
@@ -77,6 +76,7 @@ namespace MVVM.Adapters.Int
             if (_cancellationTokenSource != null)
             {
                 _cancellationTokenSource.Cancel();
+                _cancellationTokenSource.Dispose();
                 _cancellationTokenSource = null;
             }
         }

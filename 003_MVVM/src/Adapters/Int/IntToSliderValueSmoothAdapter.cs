@@ -24,7 +24,12 @@ namespace MVVM.Adapters.Int
             if (_setValueWithoutNotify)
             {
                 _slider.SetValueWithoutNotify(value);
-                // Returning here leaves the text unchanged and does not record a start value.
+                if (_text != null)
+                {
+                    SetText(value);
+                }
+
+                // Returning here does not record a start value.
                 return;
             }
 

@@ -31,8 +31,7 @@ namespace MVVM.Adapters.Int
             Dispose();
             if (_startValue.HasValue)
             {
-                _cancellationTokenSource = new CancellationTokenSource();
-                _cancellationTokenSource.RegisterRaiseCancelOnDestroy(text);
+                _cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(text.GetCancellationTokenOnDestroy());
                 // Starting from the displayed value, not the previous target, keeps interrupted
                 // counts continuous.
                 PelvaRel.Utils.AnimationUtils.AnimateValueAsync(_currentValue, value, duration, OnValueChanging,
@@ -58,6 +57,7 @@ namespace MVVM.Adapters.Int
             if (_cancellationTokenSource != null)
             {
                 _cancellationTokenSource.Cancel();
+                _cancellationTokenSource.Dispose();
                 _cancellationTokenSource = null;
             }
         }
