@@ -22,9 +22,7 @@ namespace MVVM.Adapters.Float
         {
             if (_setValueWithoutNotify)
             {
-                _slider.SetValueWithoutNotify(value);
-                if (_text != null)
-                    SetText(value, _roundDigits);
+                base.OnValueChanged(value);
                 return;
             }
             

@@ -23,13 +23,9 @@ namespace MVVM.Adapters.Int
         {
             if (_setValueWithoutNotify)
             {
-                _slider.SetValueWithoutNotify(value);
-                if (_text != null)
-                {
-                    SetText(value);
-                }
-
-                // Returning here does not record a start value.
+                // The base adapter sets the value and its text; returning here does not record a
+                // start value.
+                base.OnValueChanged(value);
                 return;
             }
 
