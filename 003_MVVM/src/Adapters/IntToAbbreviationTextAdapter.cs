@@ -58,17 +58,17 @@ namespace Adapters
 			// 1000 to 99 999 stay unabbreviated, so 45 000 shows as "45000".
 			if(value / BILLION >= 1)
 			{
-				var res = MathF.Round((float) value / BILLION, 3);
+				var res = MathF.Round(value / BILLION, 3);
 				SetToText($"{res.ToString(CultureInfo.InvariantCulture)}B");
 			}
 			else if(value / MILLION >= 1)
 			{
-				var res = MathF.Round((float) value / MILLION, 2);
+				var res = MathF.Round(value / MILLION, 2);
 				SetToText($"{res.ToString(CultureInfo.InvariantCulture)}M");
 			}
 			else if(value / THOUSAND >= 100)
 			{
-				var res = MathF.Round((float) value / THOUSAND, 2);
+				var res = MathF.Round(value / THOUSAND, 2);
 				SetToText($"{res.ToString(CultureInfo.InvariantCulture)}K");
 			}
 			else
