@@ -43,8 +43,7 @@ namespace Localization
         public async UniTask Initialize(LanguageCode languageCode)
         {
             // The table is swapped in before the event fires, so listeners read the new language.
-            var localizationData = await _localizationLoader.LoadLocalization(languageCode);
-            _data = localizationData;
+            _data = await _localizationLoader.LoadLocalization(languageCode);
             SetLanguage(languageCode);
         }
 

@@ -52,8 +52,7 @@ public class TextUtils
     /// </summary>
     public static string SecondsToTextLocalized(int seconds)
     {
-        var ts = new System.TimeSpan(0, 0, seconds);
-        return TimeSpanToTextLocalized(ts);
+        return TimeSpanToTextLocalized(new System.TimeSpan(0, 0, seconds));
     }
     
     public static string GetLocalizedTime(int seconds)

@@ -23,8 +23,7 @@ namespace MVVM.TimeSpan
             // An empty key shows the duration text alone.
             if(!string.IsNullOrEmpty(_key))
             {
-                var res = _localizationManager.GetValue(_key);
-                _text.text = string.Format(res, TextUtils.TimeSpanToTextLocalized(value));
+                _text.text = string.Format(_localizationManager.GetValue(_key), TextUtils.TimeSpanToTextLocalized(value));
             }
             else
             {
@@ -39,8 +38,7 @@ namespace MVVM.TimeSpan
         {
             if (!string.IsNullOrEmpty(_key))
             {
-                var res = _localizationManager.GetValue(_key);
-                _text.text = string.Format(res, TextUtils.SecondsToTextLocalized(value));
+                _text.text = string.Format(_localizationManager.GetValue(_key), TextUtils.SecondsToTextLocalized(value));
             }
             else
             {

@@ -70,12 +70,10 @@ namespace MVVM.Utils
             {
                 if(recalculateWhenPause)
                 {
-                    var currentTime  = CurrentTime;
-                    var diff         = currentTime - _pausedTime;
                     // No second is counted while paused, so the next check moves later by the
                     // paused span. For example, paused 0.4 seconds before a check, it comes 0.4
                     // seconds after resuming.
-                    _nextCheckTime += diff;
+                    _nextCheckTime += CurrentTime - _pausedTime;
                     
                     OnProgressEvent?.Invoke(GetTime());
                 }

@@ -11,8 +11,7 @@ namespace MVVM.Adapters.Bool
     {
         public override void OnValueChanged(bool value)
         {
-            var alpha = value ? 1f : 0f;
-            _canvasGroup.alpha = alpha;
+            _canvasGroup.alpha = value ? 1f : 0f;
         }
     }
 }

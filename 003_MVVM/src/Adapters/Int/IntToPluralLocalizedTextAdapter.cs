@@ -45,12 +45,11 @@ namespace MVVM.Adapters.Int
         {
             // 1 uses _one, 2 to 4 use _few, and everything else, including 0, negatives and 5
             // upward, uses _many. For example, 3 turns key "coin" into "coin_few".
-            string pluralKey = value == 1
+            return value == 1
                 ? key + "_one"
                 : (value is > 1 and < 5
                     ? key + "_few"
                     : key + "_many");
-            return pluralKey;
         }
 
         private void SetText(int value)

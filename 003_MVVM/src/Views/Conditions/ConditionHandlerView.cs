@@ -29,8 +29,7 @@ namespace MVVM.Views.Conditions
         
         protected override void UpdateView(T value)
         {
-            var res = Condition.Check(value);
-            UpdateViewByCondition(res);
+            UpdateViewByCondition(Condition.Check(value));
         }
         
         /// <summary>
